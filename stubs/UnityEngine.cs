@@ -123,6 +123,7 @@ namespace UnityEngine
 	public struct Quaternion { public static Quaternion identity; }
 	public static class Debug { public static void Log(object message) => Console.WriteLine(message); }
 	public static class Time { public static float time, fixedDeltaTime = 0.02f; }
+
 	public static class Random
 	{
 		static System.Random random = new(11);
@@ -145,6 +146,7 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static Action<string> sceneLoaded;
+
 		public static void LoadScene(string sceneName)
 		{
 			GameObject.scene.RemoveAll(g => !g.kept);
